@@ -1,0 +1,18 @@
+using System;
+
+namespace TerminalHelpers
+{
+  public class HA_COPY_STR_TO_FIELD : HA_BASE
+  {
+    /// <summary>
+    /// Length comes from text.Length, so null text throws before anything is sent.
+    /// </summary>
+    public HA_COPY_STR_TO_FIELD( int position, string text )
+    {
+      this.FunctionNumber = 33;  // Copy String to Field
+      this.DataString = text;
+      this.Length = (uint)text.Length;
+      this.PSPosition = (uint)position;
+    }
+  }
+}

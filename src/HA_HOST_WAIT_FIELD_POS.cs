@@ -1,0 +1,18 @@
+namespace TerminalHelpers
+{
+  public class HA_HOST_WAIT_FIELD_POS : HA_BASE
+  {
+    /// <summary>
+    /// timeoutSec stays a signed int, unlike position. text must not be null.
+    /// </summary>
+    public HA_HOST_WAIT_FIELD_POS( int position, string text, bool matchCase, int timeoutSec )
+    {
+      this.FunctionNumber = 1004;  // Host Wait Field Position
+      this.DataString = text;
+      this.Length = (uint)text.Length;
+      this.PSPosition = (uint)position;
+      this.MatchCase = matchCase;
+      this.TimeoutSec = timeoutSec;
+    }
+  }
+}

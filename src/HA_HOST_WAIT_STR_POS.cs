@@ -1,0 +1,20 @@
+using System;
+
+namespace TerminalHelpers
+{
+  public class HA_HOST_WAIT_STR_POS : HA_BASE
+  {
+    /// <summary>
+    /// timeoutSec stays a signed int, unlike position. text must not be null.
+    /// </summary>
+    public HA_HOST_WAIT_STR_POS( int position, string text, bool matchCase, int timeoutSec )
+    {
+      this.FunctionNumber = 1003;  // Host Wait String Position
+      this.DataString = text;
+      this.Length = (uint)text.Length;
+      this.PSPosition = (uint)position;
+      this.MatchCase = matchCase;
+      this.TimeoutSec = timeoutSec;
+    }
+  }
+}
