@@ -42,7 +42,12 @@ namespace TerminalHelpers.Host
             CloseAnotherInstance();
 
             cWork = new ClassWork();
-            cWork.Start(parentSenderID, parentReceiverID);
+
+            // The pipe thread starts once the message loop runs, so that its Application.Exit
+            // always has a loop to end, even when the parent closes its end at once.
+            EventHandler startWork = null;
+            startWork = (sender, e) => { Application.Idle -= startWork; cWork.Start(parentSenderID, parentReceiverID); };
+            Application.Idle += startWork;
 
             // This runs with no form. It only pumps messages until the pipe thread calls
             // Application.Exit.
