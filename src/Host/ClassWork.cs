@@ -407,7 +407,7 @@ namespace TerminalHelpers.Host
                 uint tmpLen = (uint)sb.Capacity;
                 uint tmpPos = message.PSPosition;
                 uint rc = cEHLLAPI.ThisFuncSB(out tmpFunc, sb, out tmpLen, out tmpPos);
-                HA_BASE returnResult = HA_BASE.FromResult(rc, "Error find field length " + message.DataString);
+                HA_BASE returnResult = HA_BASE.FromResult(rc, "Error copy string to field " + message.DataString);
                 if (returnResult.IsError) return returnResult;
 
                 return returnResult;
@@ -494,7 +494,7 @@ namespace TerminalHelpers.Host
                 uint tmpLen = (uint)sb.Capacity;
                 uint tmpPos = message.PSPosition;
                 uint rc = cEHLLAPI.ThisFuncSB(out tmpFunc, sb, out tmpLen, out tmpPos);
-                HA_BASE returnResult = HA_BASE.FromResult(rc, "Error find field length " + message.DataString);
+                HA_BASE returnResult = HA_BASE.FromResult(rc, "Error copy string to ps " + message.DataString);
                 if (returnResult.IsError) return returnResult;
 
                 return returnResult;
