@@ -11,7 +11,7 @@
 #define COLS 80
 #define SIZE (ROWS * COLS)
 
-static char screen[SIZE + 1];
+static char screen[SIZE];
 static unsigned int cursor = 1;
 static int connected = 0;
 static int loaded = 0;
