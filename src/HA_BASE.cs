@@ -89,7 +89,9 @@ namespace TerminalHelpers
                             FunctionNumber = this.FunctionNumber,
                             Length = this.Length,
                             PSPosition = this.PSPosition,
-                            ReturnCode = this.ReturnCode };
+                            ReturnCode = this.ReturnCode,
+                            MatchCase = this.MatchCase,
+                            TimeoutSec = this.TimeoutSec };
 
     }
   }

@@ -20,10 +20,10 @@ static int outside(unsigned int position) {
   return position < 1 || position > SIZE;
 }
 
-/* Writes text, up to length characters or its NUL, at position, and stops at end (exclusive). */
+/* Writes length characters of text, NULs too, at position, and stops at end (exclusive). */
 static void put_text(unsigned int position, const char *text, unsigned int length, unsigned int end) {
   unsigned int i;
-  for (i = 0; i < length && text[i] != '\0' && position + i < end; i++) screen[position - 1 + i] = text[i];
+  for (i = 0; i < length && position + i < end; i++) screen[position - 1 + i] = text[i];
 }
 
 static void send_key(const char *keys, unsigned int length) {

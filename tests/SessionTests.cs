@@ -45,6 +45,10 @@ namespace TerminalHelpers.Tests
         Assert.True( host.Send( new HA_COPY_STR_TO_PS( 1915, "Hello" ) ).IsSuccess );
         Assert.Equal( "Hello", host.Send( new HA_COPY_PS_TO_STR( 1915, 5 ) ).DataString );
         Assert.True( host.Send( new HA_COPY_PS_TO_STR( 1915, 7 ) ).IsError );
+
+        // The text's own length is written, whatever Length says.
+        Assert.True( host.Send( new HA_COPY_STR_TO_PS( 81, "AB" ){ Length = 0 } ).IsSuccess );
+        Assert.Equal( "AB   ", host.Send( new HA_COPY_PS_TO_STR( 81, 5 ) ).DataString );
       }
     }
 
@@ -74,6 +78,8 @@ namespace TerminalHelpers.Tests
       using( var host = Connected() ){
         Assert.True( host.Send( new HA_COPY_STR_TO_FIELD( 100, "Name" ) ).IsSuccess );
         Assert.Equal( "Name", host.Send( new HA_COPY_FIELD_TO_STR( 90 ) ).DataString.TrimEnd() );
+        Assert.True( host.Send( new HA_COPY_STR_TO_FIELD( 170, "Zip" ){ Length = 0 } ).IsSuccess );
+        Assert.Equal( "Zip", host.Send( new HA_COPY_FIELD_TO_STR( 170 ) ).DataString.TrimEnd() );
 
         host.Send( new HA_SET_CURSOR( 250 ) );
         Assert.True( host.Send( new HA_HOST_SET_FIELD( "City" ) ).IsSuccess );

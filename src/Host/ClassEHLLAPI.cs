@@ -17,6 +17,9 @@ namespace TerminalHelpers.Host
                                                CharSet = System.Runtime.InteropServices.CharSet.Ansi,
                                                ExactSpelling = true )]
     private static extern IntPtr GetProcAddress( IntPtr hModule, string procName );
+
+    [System.Runtime.InteropServices.DllImport("kernel32.dll")]
+    private static extern bool FreeLibrary( IntPtr hModule );
     /// <summary>
     /// Returns an empty string on success, otherwise a message, and never throws. A blank
     /// functionName becomes "hllapi" and a blank path starts a search.
@@ -83,6 +86,7 @@ namespace TerminalHelpers.Host
     public void Dispose()
     {
       try{
+        FreeLibrary( ThisAssembly );
         ThisAssembly = IntPtr.Zero;
       }catch{}
     }

@@ -134,7 +134,9 @@ namespace TerminalHelpers.Host
             }
             catch 
             {
-
+                // A failed read or reply, such as a reply to a parent that has closed its end, ends
+                // the program the same way.
+                System.Windows.Forms.Application.Exit();
             }
         }
         /// <summary>
@@ -402,9 +404,9 @@ namespace TerminalHelpers.Host
                 // That comes back as an error reply.
                 StringBuilder sb = new StringBuilder(message.DataString, (int)message.Length);
                 uint tmpFunc = (uint)EHLLAPIFunctions.HA_COPY_STR_TO_FIELD;
-                // The length passed is the capacity, which is at least the text length. Example:
-                // "ABC" with Length 10 passes 10.
-                uint tmpLen = (uint)sb.Capacity;
+                // The length passed is the text length, whatever Length asks for. Example: "ABC"
+                // with Length 10 passes 3.
+                uint tmpLen = (uint)sb.Length;
                 uint tmpPos = message.PSPosition;
                 uint rc = cEHLLAPI.ThisFuncSB(out tmpFunc, sb, out tmpLen, out tmpPos);
                 HA_BASE returnResult = HA_BASE.FromResult(rc, "Error copy string to field " + message.DataString);
@@ -481,7 +483,7 @@ namespace TerminalHelpers.Host
 
         /// <summary>
         /// Writes DataString to the screen at PSPosition. The length passed follows the same
-        /// capacity rule as the field write.
+        /// text-length rule as the field write.
         /// </summary>
         HA_BASE Processed_HA_COPY_STR_TO_PS(HA_BASE message)
         {
@@ -491,7 +493,7 @@ namespace TerminalHelpers.Host
 
                 StringBuilder sb = new StringBuilder(message.DataString, (int)message.Length);
                 uint tmpFunc = (uint)EHLLAPIFunctions.HA_COPY_STR_TO_PS;
-                uint tmpLen = (uint)sb.Capacity;
+                uint tmpLen = (uint)sb.Length;
                 uint tmpPos = message.PSPosition;
                 uint rc = cEHLLAPI.ThisFuncSB(out tmpFunc, sb, out tmpLen, out tmpPos);
                 HA_BASE returnResult = HA_BASE.FromResult(rc, "Error copy string to ps " + message.DataString);
