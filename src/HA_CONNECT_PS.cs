@@ -7,7 +7,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_CONNECT_PS( string sessionID )
     {
-      this.FunctionNumber = 1;  // Connect PS
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_CONNECT_PS;
       this.DataString = sessionID;
       this.Length = (uint)sessionID.Length;
       this.PSPosition = 0;  // Not used.

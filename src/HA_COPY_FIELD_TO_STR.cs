@@ -9,7 +9,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_COPY_FIELD_TO_STR( int position )
     {
-      this.FunctionNumber = 34;  // Copy Field to String
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_COPY_FIELD_TO_STR;
       this.DataString = "";
       this.Length = 0;
       this.PSPosition = (uint)position;

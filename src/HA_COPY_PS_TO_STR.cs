@@ -9,7 +9,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_COPY_PS_TO_STR( int position, int length )
     {
-      this.FunctionNumber = 8;  // Copy PS to String
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_COPY_PS_TO_STR;
       this.DataString = "";
       this.Length = (uint)length;
       this.PSPosition = (uint)position;

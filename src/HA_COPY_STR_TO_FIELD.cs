@@ -9,7 +9,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_COPY_STR_TO_FIELD( int position, string text )
     {
-      this.FunctionNumber = 33;  // Copy String to Field
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_COPY_STR_TO_FIELD;
       this.DataString = text;
       this.Length = (uint)text.Length;
       this.PSPosition = (uint)position;

@@ -9,7 +9,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_COPY_STR_TO_PS( int position, string text )
     {
-      this.FunctionNumber = 15;  // Copy String to PS
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_COPY_STR_TO_PS;
       this.DataString = text;
       this.Length = (uint)text.Length;
       this.PSPosition = (uint)position;

@@ -7,7 +7,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_DISCONNECT_PS()
     {
-      this.FunctionNumber = 2;  // Disconnect PS
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_DISCONNECT_PS;
       this.DataString = "";
       this.Length = 0;
       this.PSPosition = 0;

@@ -7,7 +7,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_HOST_GET_FIELD()
     {
-      this.FunctionNumber = 1002;  // Host Get Field
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_HOST_GET_FIELD;
       this.DataString = "";
       this.Length = 0;  // Not used
       this.PSPosition = 0;  // Not used.

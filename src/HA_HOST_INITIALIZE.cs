@@ -13,7 +13,7 @@ namespace TerminalHelpers
       StringBuilder sb = new StringBuilder();
       sb.Append( pathDll );
 
-      this.FunctionNumber = 1000;  // Host Initialize
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_HOST_INITIALIZE;
       this.DataString = sb.ToString();
       this.Length = (uint)sb.Length;
       this.PSPosition = 0;  // Not used.

@@ -7,7 +7,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_HOST_SET_FIELD( string text )
     {
-      this.FunctionNumber = 1001;  // Host Set Field
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_HOST_SET_FIELD;
       this.DataString = text;
       this.Length = (uint)text.Length;
       this.PSPosition = 0;  // Not used.

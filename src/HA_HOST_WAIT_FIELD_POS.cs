@@ -7,7 +7,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_HOST_WAIT_FIELD_POS( int position, string text, bool matchCase, int timeoutSec )
     {
-      this.FunctionNumber = 1004;  // Host Wait Field Position
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_HOST_WAIT_FIELD_POS;
       this.DataString = text;
       this.Length = (uint)text.Length;
       this.PSPosition = (uint)position;

@@ -9,7 +9,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_HOST_WAIT_STR_POS( int position, string text, bool matchCase, int timeoutSec )
     {
-      this.FunctionNumber = 1003;  // Host Wait String Position
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_HOST_WAIT_STR_POS;
       this.DataString = text;
       this.Length = (uint)text.Length;
       this.PSPosition = (uint)position;

@@ -7,7 +7,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_QUERY_CURSOR_LOC()
     {
-      this.FunctionNumber = 7;  // Query Cursor location
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_QUERY_CURSOR_LOC;
       this.DataString = "";
       this.Length = 0;  // Not used
       this.PSPosition = 0; // Not used

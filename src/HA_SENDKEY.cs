@@ -7,7 +7,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_SENDKEY( string text )
     {
-      this.FunctionNumber = 3;  // SendKEY
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_SENDKEY;
       this.DataString = text;
       this.Length = (uint)text.Length;
       this.PSPosition = 0;  // Not used

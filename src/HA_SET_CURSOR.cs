@@ -7,7 +7,7 @@ namespace TerminalHelpers
     /// </summary>
     public HA_SET_CURSOR( int position )
     {
-      this.FunctionNumber = 40;  // Set Cursor
+      this.FunctionNumber = (uint)EHLLAPIFunctions.HA_SET_CURSOR;
       this.DataString = "";
       this.Length = 0;  // Not used
       this.PSPosition = (uint)position;

@@ -112,7 +112,7 @@ namespace TerminalHelpers.Host
       // As in Reset, failures and the return code are discarded.
       try{
         StringBuilder DataString = new StringBuilder(0);
-        uint FunctionNumber = 2; // Disconnect presentation space (PS)
+        uint FunctionNumber = (uint)EHLLAPIFunctions.HA_DISCONNECT_PS;
         uint Length = 0;
         uint PSPosition = 0;
         uint returnCode = ThisFuncSB( out FunctionNumber,
