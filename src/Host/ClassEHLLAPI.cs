@@ -36,8 +36,8 @@ namespace TerminalHelpers.Host
 
         // A failed load or a missing export gives a zero pointer. GetDelegateForFunctionPointer
         // rejects that with an exception, whose message is returned.
-        ThisAssembly = LoadLibrary( pathDll );
-        var funcAddress = GetProcAddress( ThisAssembly, functionName );
+        ThisLibrary = LoadLibrary( pathDll );
+        var funcAddress = GetProcAddress( ThisLibrary, functionName );
         // Both delegates wrap one address: the StringBuilder form for text calls, the byte-array
         // form for structured buffers.
         ThisFuncSB = System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ClassEHLLAPI.ThisFuncDelegateSB>(funcAddress);
@@ -48,7 +48,7 @@ namespace TerminalHelpers.Host
       }
     }
 
-    private IntPtr ThisAssembly = IntPtr.Zero;
+    private IntPtr ThisLibrary = IntPtr.Zero;
     public ClassEHLLAPI.ThisFuncDelegateSB ThisFuncSB = null;
     public ClassEHLLAPI.ThisFuncDelegateBytes ThisFuncBytes = null;
 
@@ -86,8 +86,8 @@ namespace TerminalHelpers.Host
     public void Dispose()
     {
       try{
-        FreeLibrary( ThisAssembly );
-        ThisAssembly = IntPtr.Zero;
+        FreeLibrary( ThisLibrary );
+        ThisLibrary = IntPtr.Zero;
       }catch{}
     }
 

@@ -690,7 +690,7 @@ namespace TerminalHelpers.Host
         {
             try
             {
-                string userName = message.DataString;
+                string pathDll = message.DataString;
 
                 // An earlier instance is reset and disposed first, so only one library instance is
                 // ever live.
@@ -701,7 +701,7 @@ namespace TerminalHelpers.Host
                     cEHLLAPI = null;
                 }
                 cEHLLAPI = new ClassEHLLAPI();
-                string result = cEHLLAPI.Initialize(userName, "");
+                string result = cEHLLAPI.Initialize(pathDll, "");
 
                 // Initialize returns an empty string on success. Any other text is passed back as
                 // the error.

@@ -8,7 +8,7 @@ namespace TerminalHelpers.Host
 {
     static class Program
     {
-        static int UniqueSID = 0;
+        static int CurrentSessionID = 0;
         static ClassWork cWork = null;
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace TerminalHelpers.Host
             }
 
             // This is set before CloseAnotherInstance, which filters on it.
-            UniqueSID = Process.GetCurrentProcess().SessionId;
+            CurrentSessionID = Process.GetCurrentProcess().SessionId;
 
             CloseAnotherInstance();
 
@@ -76,7 +76,7 @@ namespace TerminalHelpers.Host
                     {
                         if (aProcess.Id == CurrentID) continue;
 
-                        if (aProcess.SessionId != UniqueSID) continue;
+                        if (aProcess.SessionId != CurrentSessionID) continue;
 
                         if (aProcess.MainModule.FileName != CurrentModuleName) continue;
 
