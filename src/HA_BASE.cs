@@ -39,8 +39,7 @@ namespace TerminalHelpers
     internal static HA_BASE Deserialize( string jsontext )
     {
       try{
-        var rv = Newtonsoft.Json.JsonConvert.DeserializeObject<HA_BASE>( jsontext );
-        return rv;
+        return Newtonsoft.Json.JsonConvert.DeserializeObject<HA_BASE>( jsontext );
       }catch{}
       return null;
     }

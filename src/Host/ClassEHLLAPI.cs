@@ -40,8 +40,8 @@ namespace TerminalHelpers.Host
         var funcAddress = GetProcAddress( ThisLibrary, functionName );
         // Both delegates wrap one address: the StringBuilder form for text calls, the byte-array
         // form for structured buffers.
-        ThisFuncSB = System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ClassEHLLAPI.ThisFuncDelegateSB>(funcAddress);
-        ThisFuncBytes = System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ClassEHLLAPI.ThisFuncDelegateBytes>(funcAddress);
+        ThisFuncSB = System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ThisFuncDelegateSB>(funcAddress);
+        ThisFuncBytes = System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ThisFuncDelegateBytes>(funcAddress);
         return "";
       }catch( Exception ex ){
         return ex.Message;
@@ -49,8 +49,8 @@ namespace TerminalHelpers.Host
     }
 
     private IntPtr ThisLibrary = IntPtr.Zero;
-    public ClassEHLLAPI.ThisFuncDelegateSB ThisFuncSB = null;
-    public ClassEHLLAPI.ThisFuncDelegateBytes ThisFuncBytes = null;
+    public ThisFuncDelegateSB ThisFuncSB = null;
+    public ThisFuncDelegateBytes ThisFuncBytes = null;
 
     public delegate uint ThisFuncDelegateSB(out uint FunctionNumber,
                                             System.Text.StringBuilder DataString,
@@ -100,10 +100,10 @@ namespace TerminalHelpers.Host
         uint FunctionNumber = 21; // Reset system
         uint Length = 0;
         uint PSPosition = 0;
-        uint returnCode = ThisFuncSB( out FunctionNumber,
-                                    DataString,
-                                    out Length,
-                                    out PSPosition );
+        ThisFuncSB( out FunctionNumber,
+                    DataString,
+                    out Length,
+                    out PSPosition );
       }catch{}
     }
 
@@ -115,10 +115,10 @@ namespace TerminalHelpers.Host
         uint FunctionNumber = (uint)EHLLAPIFunctions.HA_DISCONNECT_PS;
         uint Length = 0;
         uint PSPosition = 0;
-        uint returnCode = ThisFuncSB( out FunctionNumber,
-                                    DataString,
-                                    out Length,
-                                    out PSPosition );
+        ThisFuncSB( out FunctionNumber,
+                    DataString,
+                    out Length,
+                    out PSPosition );
       }catch{}
     }
 
@@ -154,10 +154,10 @@ namespace TerminalHelpers.Host
         uint FunctionNumber = 104;
         uint Length = (uint)DataString.Length;
         uint PSPosition = 0;
-        uint returnCode = ThisFuncBytes( out FunctionNumber,
-                                         DataString,
-                                         out Length,
-                                         out PSPosition );
+        ThisFuncBytes( out FunctionNumber,
+                       DataString,
+                       out Length,
+                       out PSPosition );
       }catch{}
     }
   }

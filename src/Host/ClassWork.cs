@@ -326,9 +326,7 @@ namespace TerminalHelpers.Host
                 uint tmpLen = (uint)sb.Length;
                 uint tmpPos = 0; //Position must be 0
                 uint rc = cEHLLAPI.ThisFuncSB(out tmpFunc, sb, out tmpLen, out tmpPos);
-                HA_BASE returnResult = HA_BASE.FromResult(rc, "Error send key " + message.DataString);
-
-                return returnResult;
+                return HA_BASE.FromResult(rc, "Error send key " + message.DataString);
 
             }
             catch (Exception ex)
@@ -409,10 +407,7 @@ namespace TerminalHelpers.Host
                 uint tmpLen = (uint)sb.Length;
                 uint tmpPos = message.PSPosition;
                 uint rc = cEHLLAPI.ThisFuncSB(out tmpFunc, sb, out tmpLen, out tmpPos);
-                HA_BASE returnResult = HA_BASE.FromResult(rc, "Error copy string to field " + message.DataString);
-                if (returnResult.IsError) return returnResult;
-
-                return returnResult;
+                return HA_BASE.FromResult(rc, "Error copy string to field " + message.DataString);
 
             }
             catch (Exception ex)
@@ -496,10 +491,7 @@ namespace TerminalHelpers.Host
                 uint tmpLen = (uint)sb.Length;
                 uint tmpPos = message.PSPosition;
                 uint rc = cEHLLAPI.ThisFuncSB(out tmpFunc, sb, out tmpLen, out tmpPos);
-                HA_BASE returnResult = HA_BASE.FromResult(rc, "Error copy string to ps " + message.DataString);
-                if (returnResult.IsError) return returnResult;
-
-                return returnResult;
+                return HA_BASE.FromResult(rc, "Error copy string to ps " + message.DataString);
 
             }
             catch (Exception ex)
@@ -609,8 +601,7 @@ namespace TerminalHelpers.Host
                 uint tmpLen = (uint)sb.Capacity; //Must be 0
                 uint tmpPos = message.PSPosition;
                 uint rc = cEHLLAPI.ThisFuncSB(out tmpFunc, sb, out tmpLen, out tmpPos);
-                HA_BASE result = HA_BASE.FromResult(rc, "Error set cursor " + message.DataString);
-                return result;
+                return HA_BASE.FromResult(rc, "Error set cursor " + message.DataString);
 
             }
             catch (Exception ex)
